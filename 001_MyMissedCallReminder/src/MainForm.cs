@@ -130,7 +130,7 @@ namespace MyMissedCallReminder
 
 		    if(startup)
 		    {
-		        this.HideForMinimize();
+		        this.BeginInvoke(new MethodInvoker(this.HideForMinimize));
 		    }
 
 		}
