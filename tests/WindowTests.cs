@@ -94,6 +94,11 @@ public class WindowTests
         Reset(1, 0, "AlertInterval", 20, "Notification", 1);
         Start().Dispose();
         Assert.DoesNotContain("CeRunAppAtTime", Log());
+
+        // A missed call whose alert is off leaves the unread SMS to schedule it.
+        Reset(1, 1, "AlertInterval", 20, "PhoneCallAlert", 0);
+        Start().Dispose();
+        Assert.Matches(Scheduled(20), Log());
     }
 
     [Fact]
@@ -179,11 +184,13 @@ public class WindowTests
     {
         Reset(0, 0);
         File.WriteAllText(Path.Combine(Home, "ring.wav"), "");
+        File.WriteAllText(Home + ".wav", "");
         MainForm form = Start();
         Get<Button>(form, "buttonTone").PerformClick();
         MyOpenFileDialog dialog = Application.OpenForms.OfType<MyOpenFileDialog>().Single();
         Get<ComboBox>(dialog, "comboBoxType").SelectedIndex = 0;
         Get<ComboBox>(dialog, "comboBoxFolders").SelectedItem = Path.GetDirectoryName(Home);
+        Assert.Contains(Path.GetFileName(Home) + ".wav", Get<ListBox>(dialog, "listBoxFiles").Items.Cast<String>());
         Get<ListBox>(dialog, "listBoxFiles").SelectedItem = Path.Combine(Path.GetFileName(Home), "ring.wav");
         Assert.Equal(Path.Combine(Home, "ring.wav"), Get<TextBox>(form, "textBoxTone").Text);
         Assert.True(dialog.IsDisposed);

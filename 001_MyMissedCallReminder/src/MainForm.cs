@@ -111,7 +111,6 @@ namespace MyMissedCallReminder
 			    }
 			    
 			    RegistryServices.SetMissedPhoneCallAlert(true);			            
-                RegistryServices.SetNotification(true);
 		    }
 
 		    if(missedSMSs > 0)
@@ -123,7 +122,6 @@ namespace MyMissedCallReminder
                 }			    
 
                 RegistryServices.SetUnreadMessagingAlert(true);			            
-                RegistryServices.SetNotification(true);
 		    }
 		    
 		    menuitem7.Checked = ShortcutServices.AutoStartUpShortcutExists();

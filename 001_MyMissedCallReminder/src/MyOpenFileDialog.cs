@@ -93,6 +93,14 @@ namespace MyMissedCallReminder
                 Cursor.Current = Cursors.WaitCursor;
                 DirectoryInfo  di = new DirectoryInfo((String)comboBoxFolders.SelectedItem);
                 
+                foreach(FileInfo fi in di.GetFiles())
+                {
+                    if(fi.Extension.Equals(extension, StringComparison.OrdinalIgnoreCase))
+                    {
+                        listBoxFiles.Items.Add(fi.Name);
+                    }
+                }
+
                 foreach(DirectoryInfo dir in di.GetDirectories())
                 {
 
@@ -100,7 +108,7 @@ namespace MyMissedCallReminder
 
                     foreach(FileInfo fi in files)
                     {
-                        if(fi.Extension.Equals(extension))
+                        if(fi.Extension.Equals(extension, StringComparison.OrdinalIgnoreCase))
                         {
                             listBoxFiles.Items.Add(Path.Combine(dir.Name, fi.Name));
                         }                                
