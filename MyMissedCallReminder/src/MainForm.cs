@@ -44,13 +44,13 @@ namespace MyMissedCallReminder
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.MainMenu mainmenu;
         private System.ComponentModel.IContainer components = null;
-		private MenuItem menuitem1;
-		private MenuItem menuitem2;
-        private MenuItem menuitem3;
-        private MenuItem menuitem4;
-        private MenuItem menuitem5;
-        private MenuItem menuitem6;
-        private MenuItem menuitem7;
+		private MenuItem applyMenuItem;
+		private MenuItem menuMenuItem;
+        private MenuItem exitMenuItem;
+        private MenuItem minimizeMenuItem;
+        private MenuItem testMenuItem;
+        private MenuItem clearMenuItem;
+        private MenuItem autostartMenuItem;
         
 		public static void Main(String[] args)
         {
@@ -124,7 +124,7 @@ namespace MyMissedCallReminder
                 RegistryServices.SetUnreadMessagingAlert(true);			            
 		    }
 		    
-		    menuitem7.Checked = ShortcutServices.AutoStartUpShortcutExists();
+		    autostartMenuItem.Checked = ShortcutServices.AutoStartUpShortcutExists();
 
 		    if(startup)
 		    {
@@ -246,14 +246,14 @@ namespace MyMissedCallReminder
 		
 		void AutostartMenuItemClick(object sender, EventArgs e)
 		{
-		    if(menuitem7.Checked)
+		    if(autostartMenuItem.Checked)
 		    {
-		        menuitem7.Checked = false;
+		        autostartMenuItem.Checked = false;
 		        ShortcutServices.DeleteAutostartShortcut();
 		    }
 		    else
 		    {
-		        menuitem7.Checked = true;
+		        autostartMenuItem.Checked = true;
 		        ShortcutServices.CreateAutostartShortcut();
 		    }
 		}
@@ -279,13 +279,13 @@ namespace MyMissedCallReminder
 		{
             this.components = new System.ComponentModel.Container();
 			this.mainmenu = new System.Windows.Forms.MainMenu();
-			this.menuitem1 = new System.Windows.Forms.MenuItem();
-			this.menuitem2 = new System.Windows.Forms.MenuItem();
-			this.menuitem3 = new System.Windows.Forms.MenuItem();
-			this.menuitem4 = new System.Windows.Forms.MenuItem();
-			this.menuitem5 = new System.Windows.Forms.MenuItem();
-			this.menuitem6 = new System.Windows.Forms.MenuItem();
-			this.menuitem7 = new System.Windows.Forms.MenuItem();
+			this.applyMenuItem = new System.Windows.Forms.MenuItem();
+			this.menuMenuItem = new System.Windows.Forms.MenuItem();
+			this.exitMenuItem = new System.Windows.Forms.MenuItem();
+			this.minimizeMenuItem = new System.Windows.Forms.MenuItem();
+			this.testMenuItem = new System.Windows.Forms.MenuItem();
+			this.clearMenuItem = new System.Windows.Forms.MenuItem();
+			this.autostartMenuItem = new System.Windows.Forms.MenuItem();
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
 			this.labelsms = new System.Windows.Forms.Label();
@@ -306,47 +306,47 @@ namespace MyMissedCallReminder
 			// 
 			// mainmenu
 			// 
-			this.mainmenu.MenuItems.Add(this.menuitem1);
-			this.mainmenu.MenuItems.Add(this.menuitem2);
+			this.mainmenu.MenuItems.Add(this.applyMenuItem);
+			this.mainmenu.MenuItems.Add(this.menuMenuItem);
 			// 
-			// menuitem1
+			// applyMenuItem
 			// 
-			this.menuitem1.Text = "Apply";
-			this.menuitem1.Click += new System.EventHandler(this.ApplyMenuItemClick);
+			this.applyMenuItem.Text = "Apply";
+			this.applyMenuItem.Click += new System.EventHandler(this.ApplyMenuItemClick);
 			// 
-			// menuitem2
+			// menuMenuItem
 			// 
-			this.menuitem2.MenuItems.Add(this.menuitem3);
-			this.menuitem2.MenuItems.Add(this.menuitem4);
-			this.menuitem2.MenuItems.Add(this.menuitem5);
-			this.menuitem2.MenuItems.Add(this.menuitem6);
-			this.menuitem2.MenuItems.Add(this.menuitem7);
-			this.menuitem2.Text = "Menu";
+			this.menuMenuItem.MenuItems.Add(this.exitMenuItem);
+			this.menuMenuItem.MenuItems.Add(this.minimizeMenuItem);
+			this.menuMenuItem.MenuItems.Add(this.testMenuItem);
+			this.menuMenuItem.MenuItems.Add(this.clearMenuItem);
+			this.menuMenuItem.MenuItems.Add(this.autostartMenuItem);
+			this.menuMenuItem.Text = "Menu";
 			// 
-			// menuitem3
+			// exitMenuItem
 			// 
-			this.menuitem3.Text = "Exit";
-			this.menuitem3.Click += new System.EventHandler(this.ExitMenuItemClick);
+			this.exitMenuItem.Text = "Exit";
+			this.exitMenuItem.Click += new System.EventHandler(this.ExitMenuItemClick);
 			// 
-			// menuitem4
+			// minimizeMenuItem
 			// 
-			this.menuitem4.Text = "Minimize";
-			this.menuitem4.Click += new System.EventHandler(this.MinimizeMenuItemClick);
+			this.minimizeMenuItem.Text = "Minimize";
+			this.minimizeMenuItem.Click += new System.EventHandler(this.MinimizeMenuItemClick);
 			// 
-			// menuitem5
+			// testMenuItem
 			// 
-			this.menuitem5.Text = "Test Vibrate";
-			this.menuitem5.Click += new System.EventHandler(this.TestMenuItemClick);
+			this.testMenuItem.Text = "Test Vibrate";
+			this.testMenuItem.Click += new System.EventHandler(this.TestMenuItemClick);
 			// 
-			// menuitem6
+			// clearMenuItem
 			// 
-			this.menuitem6.Text = "Clear reminders";
-			this.menuitem6.Click += new System.EventHandler(this.ClearMenuItemClick);
+			this.clearMenuItem.Text = "Clear reminders";
+			this.clearMenuItem.Click += new System.EventHandler(this.ClearMenuItemClick);
 			// 
-			// menuitem7
+			// autostartMenuItem
 			// 
-			this.menuitem7.Text = "Startup with Windows";
-			this.menuitem7.Click += new System.EventHandler(this.AutostartMenuItemClick);
+			this.autostartMenuItem.Text = "Startup with Windows";
+			this.autostartMenuItem.Click += new System.EventHandler(this.AutostartMenuItemClick);
 			// 
 			// label1
 			// 
